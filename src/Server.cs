@@ -48,7 +48,7 @@ using System;
 			public string version { get; set; }
 			public string message{ get; set; }
 		}
-		string baseurl = "https://game-service.example/server.php?";
+		public string baseurl = "https://game-service.example/server.php?";
 
         /* Initial piece of server logic. If username is empty, box is shown to ask for it.
 		 * If username is not empty, a random greeting with the player's name is shown and
