@@ -39,6 +39,9 @@ public class Ads : MonoBehaviour
         MobileAds.Initialize(appId);
         rewardBasedVideo = RewardBasedVideoAd.Instance;
         checkForFreeAd();
+        // Initialize, which starts the video countdown, runs once the connection is confirmed.
+        checkForInternet();
+        checkIfAdReady();
     }
 
     void Initialize()

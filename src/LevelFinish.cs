@@ -20,11 +20,11 @@ public class LevelFinish : MonoBehaviour {
                 GameObject txt = GameObject.Find("Game_Manager").GetComponent<Manager>().LevelupPanel;
                 txt.SetActive(true);
                 Manager.levelLoaded = false;
-                // Level keys are 1-based strings; creating the next level's key is what unlocks it
-                // in the level list.
-                if (!PlayerPrefs.HasKey("" + (Manager.levelToLoad + 1)))
+                // Level keys are 1-based strings and levelToLoad is 0-based, so the next level's key
+                // is levelToLoad + 2; creating it is what unlocks that level in the level list.
+                if (!PlayerPrefs.HasKey("" + (Manager.levelToLoad + 2)))
                 {
-                    PlayerPrefs.SetInt("" + (Manager.levelToLoad + 1), 0);
+                    PlayerPrefs.SetInt("" + (Manager.levelToLoad + 2), 0);
                 }
                 txt.GetComponent<Animator>().SetInteger("show", 1);
                 Manager.canPlay = false;

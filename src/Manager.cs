@@ -914,7 +914,6 @@ public class Manager : MonoBehaviour
                 powerupBridgeStone.SetActive(false);
                 powerupDestrictStone.SetActive(false);
             }
-            videoImage = "destructStone";
 
             txtPowerupLimit.text = txtPoweruplimit;
 
