@@ -139,7 +139,8 @@ static class Program
     static void Click(string text, int n)
     {
         Button button = AllActive().Select(g => g.GetComponent<Button>()).Where(b => b != null)
-            .Where(b => Active(b.gameObject).Take(2).Any(g => g.GetComponent<Text>() != null && g.GetComponent<Text>().text == text))
+            .Where(b => Enumerable.Range(0, b.transform.childCount).Select(i => b.transform.GetChild(i).gameObject).Append(b.gameObject)
+                .Any(g => g.GetComponent<Text>() != null && g.GetComponent<Text>().text == text))
             .Skip(n - 1).FirstOrDefault() ?? throw new Exception("no button " + text);
         button.onClick.Invoke();
     }

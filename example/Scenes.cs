@@ -174,8 +174,6 @@ static class Scenes
         {
             GameObject first = Obj("First" + lane + "Brick", null, true, null, lane == "Blue" ? 8.68f : 4.36f, 4.57f, 28);
             Add<BoxCollider>(first);
-            Add<Animator>(first);
-            Add<Destroyer>(first);
             Obj(lane + "Marker", first, true, lane + " Instantiate", 0, 0, 12);
         }
 
@@ -197,6 +195,7 @@ static class Scenes
         Add<AnimationEvents>(lifeBox);
         Add<ParticleSystem>(Obj("TwoUp", lifeBoxParent, false));
         objectPool.objectPrefabs.Add(lifeBoxParent);
+        objectPool.defaultBufferAmount = 8;
         manager.objPool = pool;
 
         manager.basicBall = Ball("BasicBall");
