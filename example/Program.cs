@@ -174,6 +174,9 @@ static class Program
         Vector3 p = g.transform.position;
         if (p.x != 0 || p.y != 0 || p.z != 0)
             s.Append(" @" + p);
+        Vector2 anchored = ((RectTransform)g.transform).anchoredPosition;
+        if (anchored.x != 0 || anchored.y != 0)
+            s.Append(" ^" + new Vector3(anchored.x, anchored.y, 0));
         Text text = g.GetComponent<Text>();
         if (text != null && text.enabled)
             s.Append(" \"" + text.text.Replace("\n", "\\n") + "\"");
