@@ -4,9 +4,10 @@ public class AdsTests
     [Fact]
     public void VideoCountdownOffersARewardThatWatchingPays()
     {
-        string output = Player.Play("wait 4.5; show; wait 1; show; send Buttons onVideo_click; show; send AdManager ShowAd; wait 0.1; show; prefs", Player.Returning);
+        string output = Player.Play("wait 4.5; show; wait 1; show; send Buttons onVideo_click; show; send AdManager ShowAd; wait 0.1; show; prefs; send ConfirmBox onConfirmBox_end; show", Player.Returning);
         string[] shows = output.Split("Plugin Object\n");
         Assert.DoesNotContain("YOUR_BALL_AD_UNIT_ID", shows[0]);
+        Assert.Null(shows[5].Line("ConfirmBox"));
         Assert.Contains("[ads] video YOUR_BALL_AD_UNIT_ID loaded", shows[1]);
         Assert.Contains("  VideoIcon\n", shows[2]);
         Assert.Equal("VideoText \"Watch a video and get 4\"", shows[3].Line("VideoText"));

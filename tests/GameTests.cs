@@ -74,7 +74,7 @@ public class GameTests
     public void ReviveCostsDoubleEachTimeAndNeedsEnoughLifeBoxes()
     {
         string output = Player.Play("click CLASSIC; wait 1; enter \"Jump disabler\" PlayerRight; send Buttons onRevive; wait 1.1; show; "
-            + "enter Stairs PlayerRight; send Buttons onRevive; enter \"Jump disabler\" PlayerRight; show; send Buttons onRevive; wait 1.1; show; prefs", Player.Returning);
+            + "enter Stairs PlayerRight; send Buttons onRevive; enter \"Jump disabler\" PlayerRight; show; send Buttons onRevive; wait 1.1; show; prefs; send GameOverBox lBoxGameOver_End; show", Player.Returning);
         string[] shows = output.Split("Plugin Object\n");
         Assert.DoesNotContain("GameOverBox", shows[1]);
         Assert.Equal("Score \"2\"", shows[1].Line("Score"));
@@ -83,6 +83,7 @@ public class GameTests
         Assert.Equal("GameOverBox {revive=1,show=1}", shows[3].Line("GameOverBox"));
         Assert.Equal(shows[2].Line("Score"), shows[3].Line("Score"));
         Assert.Contains("\nlifebox=1\n", output);
+        Assert.Equal("GameOverBox {show=1}", shows[4].Line("GameOverBox"));
     }
 
     [Fact]

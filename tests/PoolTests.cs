@@ -60,4 +60,13 @@ public class PoolTests
         Assert.Equal("shatterBlueBrick @(4.36, 8.34, 39.49)", shows[3].Line("shatterBlueBrick"));
         Assert.Equal("BrickBreak (playing)", shows[3].Line("BrickBreak"));
     }
+
+    [Fact]
+    public void HaloEndTakesTheShatterPowerAway()
+    {
+        string output = Player.Play("click CLASSIC; wait 35; enter StoneDestruct PlayerRight; send PlayerRight on_haloEnd; " + Spawns(7)
+            + "hit HoleBrick PlayerRight; show", Player.Returning, ("GAME_SEED", "3"));
+        Assert.Equal("GameOverBox {show=1}", output.Line("GameOverBox"));
+        Assert.Equal("shatterBlueBrick @(-7.10, 5.45, 42.72)", output.Line("shatterBlueBrick"));
+    }
 }

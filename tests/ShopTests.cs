@@ -52,7 +52,7 @@ public class ShopTests
     {
         string steps = string.Concat(Enumerable.Repeat("enter Tut PlayerRight; tap 900; ", 11));
         string output = Player.Play("toggle TutToggle on; send TutToggle onTut; click CLASSIC; wait 1.1; enter Spawner \"Blue Instantiate\"; "
-            + "enter Tut PlayerLeft; wait 1; show; tap 100; wait 1; show; " + steps + "wait 0.1; show; prefs", Player.Returning);
+            + "enter Tut PlayerLeft; wait 1; show; tap 100; wait 1; show; " + steps + "wait 0.1; show; prefs; send TutOK onTutOK_End; show", Player.Returning);
         string[] shows = output.Split("Plugin Object\n");
         Assert.Equal("Hand ^(-194.40, 193.00, 0.00)", shows[1].Line("Hand"));
         Assert.Equal("Instruction ^(-167.00, 259.00, 0.00) \"tap here\"", shows[1].Line("Instruction"));
@@ -62,6 +62,7 @@ public class ShopTests
         Assert.Null(shows[2].Line("TutOK"));
         Assert.Equal("TutOK", shows[3].Line("TutOK"));
         Assert.Contains("\ntutorial=0\n", output);
+        Assert.Null(shows[4].Line("TutOK"));
     }
 
     [Fact]
