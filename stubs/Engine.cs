@@ -15,8 +15,6 @@ namespace UnityEngine
         string objectName;
         public virtual string name { get { return objectName; } set { objectName = value; } }
 
-        public override string ToString() { return name; }
-
         public static Object Instantiate(Object original) { return Engine.Clone((GameObject)original, null); }
 
         public static Object Instantiate(Object original, Transform parent) { return Engine.Clone((GameObject)original, parent); }
@@ -110,11 +108,8 @@ namespace UnityEngine
 
         public Transform transform { get { return gameObject.transform; } }
         public override string name { get { return gameObject.name; } set { gameObject.name = value; } }
-        public string tag { get { return gameObject.tag; } set { gameObject.tag = value; } }
 
         public T GetComponent<T>() where T : class { return gameObject.GetComponent<T>(); }
-
-        public Component GetComponent(string type) { return gameObject.GetComponent(type); }
 
         internal virtual Component Copy() { return (Component)MemberwiseClone(); }
     }
@@ -135,8 +130,6 @@ namespace UnityEngine
                     Engine.WakeOne(b);
             }
         }
-
-        public bool isActiveAndEnabled { get { return isEnabled && !destroyed && go.activeInHierarchy; } }
     }
 
     public class MonoBehaviour : Behaviour

@@ -24,13 +24,9 @@ namespace GoogleMobileAds.Api
         public string Message;
     }
 
-    public class Reward : EventArgs
-    {
-        public string Type;
-        public double Amount;
-    }
+    public class Reward : EventArgs { }
 
-    public enum AdPosition { Top, Bottom, Center }
+    public enum AdPosition { Center }
 
     public class AdSize
     {
@@ -105,7 +101,7 @@ namespace GoogleMobileAds.Api
             }
             loaded = false;
             Debug.Log("[ads] video " + unit + " watched");
-            Network.Raise(OnAdRewarded, this, new Reward { Type = "reward", Amount = 1 });
+            Network.Raise(OnAdRewarded, this, new Reward());
             Network.Raise(OnAdClosed, this, EventArgs.Empty);
         }
     }

@@ -16,8 +16,6 @@ namespace UnityEngine
 
         public Vector3(float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
 
-        public Vector3(float x, float y) : this(x, y, 0) { }
-
         public static Vector3 zero { get { return new Vector3(0, 0, 0); } }
         public static Vector3 one { get { return new Vector3(1, 1, 1); } }
 
@@ -157,7 +155,7 @@ namespace UnityEngine
         public GameObject gameObject;
     }
 
-    public enum RigidbodyConstraints { None, FreezeAll = 126 }
+    public enum RigidbodyConstraints { None }
 
     public class Rigidbody : Component
     {
@@ -179,8 +177,6 @@ namespace UnityEngine
         internal SortedDictionary<string, int> parameters = new SortedDictionary<string, int>();
 
         public void SetInteger(string name, int value) { parameters[name] = value; }
-
-        public int GetInteger(string name) { return parameters.TryGetValue(name, out int v) ? v : 0; }
 
         public string State { get { return string.Join(",", parameters.Where(p => p.Value != 0).Select(p => p.Key + "=" + p.Value)); } }
 
@@ -240,7 +236,7 @@ namespace UnityEngine
         public static float Range(float min, float max) { return min + (float)random.NextDouble() * (max - min); }
     }
 
-    public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+    public enum TouchPhase { Began }
 
     public struct Touch
     {
@@ -248,7 +244,7 @@ namespace UnityEngine
         public Vector2 position;
     }
 
-    public enum KeyCode { None = 0, Backspace = 8, Return = 13, Escape = 27, Space = 32, UpArrow = 273, DownArrow = 274, RightArrow = 275, LeftArrow = 276 }
+    public enum KeyCode { Escape = 27, Space = 32, RightArrow = 275, LeftArrow = 276 }
 
     public static class Input
     {
@@ -283,7 +279,7 @@ namespace UnityEngine
         public static int height { get { return 1920; } }
     }
 
-    public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
+    public enum NetworkReachability { NotReachable, ReachableViaLocalAreaNetwork }
 
     public static class Application
     {
