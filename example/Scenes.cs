@@ -92,13 +92,11 @@ static class Scenes
         return g;
     }
 
-    static GameObject Pickup(string name, string tag = null)
+    static GameObject Pickup(GameObject g)
     {
-        GameObject g = Prefab(name, tag);
         Add<Objects>(g);
         Add<Animator>(g);
         Add<BoxCollider>(g);
-        Add<Destroyer>(g);
         Add<AnimationEvents>(g);
         return g;
     }
@@ -182,17 +180,11 @@ static class Scenes
         foreach (string lane in new[] { "Blue", "Red" })
             for (int i = 0; i <= 5; i++)
                 objectPool.objectPrefabs.Add(Brick(lane, i));
-        objectPool.objectPrefabs.Add(Pickup("GoldStone"));
-        objectPool.objectPrefabs.Add(Pickup("StoneDestruct", "destruct"));
-        objectPool.objectPrefabs.Add(Pickup("BridgeStone", "showBridge"));
-        objectPool.objectPrefabs.Add(Pickup("Score_Multiplier", "scoreMultiply"));
+        foreach ((string name, string tag) in new[] { ("GoldStone", null), ("StoneDestruct", "destruct"), ("BridgeStone", "showBridge"), ("Score_Multiplier", "scoreMultiply") })
+            objectPool.objectPrefabs.Add(Add<Destroyer>(Pickup(Prefab(name, tag))).gameObject);
         GameObject lifeBoxParent = Prefab("LifeBoxParent");
         Add<Destroyer>(lifeBoxParent);
-        GameObject lifeBox = Obj("LifeBox", lifeBoxParent);
-        Add<Objects>(lifeBox);
-        Add<Animator>(lifeBox);
-        Add<BoxCollider>(lifeBox);
-        Add<AnimationEvents>(lifeBox);
+        Pickup(Obj("LifeBox", lifeBoxParent));
         Add<ParticleSystem>(Obj("TwoUp", lifeBoxParent, false));
         objectPool.objectPrefabs.Add(lifeBoxParent);
         objectPool.defaultBufferAmount = 8;
