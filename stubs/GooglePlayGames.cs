@@ -1,5 +1,5 @@
-// Stand-in for Google Play Games (GooglePlayGames): no account service. Sign-in always succeeds;
-// leaderboards keep the best reported score in memory. Lines start "[play games]".
+// Stand-in for Google Play Games (GooglePlayGames): no account service. Sign-in always succeeds,
+// answered on a later frame as the service does; leaderboards keep the best reported score in memory. Lines start "[play games]".
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -26,9 +26,12 @@ namespace GooglePlayGames
 
         public void Authenticate(Action<bool> callback)
         {
-            signedIn = true;
-            Debug.Log("[play games] signed in");
-            callback(true);
+            Engine.NextFrame(() =>
+            {
+                signedIn = true;
+                Debug.Log("[play games] signed in");
+                callback(true);
+            });
         }
 
         public void ReportScore(long score, string board, Action<bool> callback)

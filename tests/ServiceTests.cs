@@ -77,8 +77,9 @@ public class ServiceTests
         Assert.Contains("[play games] signed in", output);
         Assert.Contains("[play games] score 0 reported to", output);
         Assert.Contains("\nreset=1\n", output);
-        string later = Player.Play("wait 0.1", Player.Returning.Replace("score=0", "score=42"));
-        Assert.Contains("[play games] score 42 reported to", later);
+        string later = Player.Play("wait 0.1; send \"Google Play\" OnShowLeaderBoard", Player.Returning.Replace("i score=0", "i score=42"));
+        Assert.Contains("[play games] score 42 reported to YOUR_CLASSIC_LEADERBOARD_ID", later);
+        Assert.Contains("[play games] leaderboard YOUR_CLASSIC_LEADERBOARD_ID, best 42", later);
     }
 
     [Fact]
