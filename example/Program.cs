@@ -3,6 +3,7 @@
 // wait S, tap X, key NAME, click TEXT [N], send OBJ METHOD [ARG], type OBJ TEXT, toggle OBJ on|off,
 // enter A B, exit A B, hit A B, net on|off, show, prefs, quit. Settings: GAME_PREFS (PlayerPrefs
 // file), GAME_SEED (Random seed), and the game service's GAME_SERVICE_VERSION, _UPDATE, _MESSAGE.
+// The device's culture is the process's own (LC_ALL or LANG); the commands read numbers with a dot.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -15,7 +16,6 @@ static class Program
 {
     static void Main()
     {
-        CultureInfo.DefaultThreadCurrentCulture = CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
         string prefs = Environment.GetEnvironmentVariable("GAME_PREFS");
         if (!string.IsNullOrEmpty(prefs))
             PlayerPrefs.Load(prefs);
@@ -64,11 +64,11 @@ static class Program
         switch (w[0])
         {
             case "wait":
-                for (int i = (int)Math.Round(float.Parse(w[1]) / Engine.FrameTime); i > 0 && !Engine.quit; i--)
+                for (int i = (int)Math.Round(float.Parse(w[1], CultureInfo.InvariantCulture) / Engine.FrameTime); i > 0 && !Engine.quit; i--)
                     Engine.Frame();
                 break;
             case "tap":
-                Input.Tap(float.Parse(w[1]));
+                Input.Tap(float.Parse(w[1], CultureInfo.InvariantCulture));
                 Engine.Frame();
                 break;
             case "key":

@@ -164,7 +164,7 @@ static class Scenes
         Add<Animator>(Obj("bridgeRed", null, true, null, 4.36f, 4.57f, 10));
         Add<Animator>(Obj("bridgeBlue", null, true, null, 8.68f, 4.57f, 10));
         foreach (string lane in new[] { "Blue", "Red" })
-            Add<Destroyer>(Obj("shatter" + lane + "Brick", null, true, null, -7.1f, 5.445118f, 42.72448f)).enabled = false;
+            Add<Destroyer>(Add<Animator>(Obj("shatter" + lane + "Brick", null, true, null, -7.1f, 5.445118f, 42.72448f)).gameObject).enabled = false;
         manager.blobShadowRight = Obj("BlobShadowRight");
         manager.blobShadowLeft = Obj("BlobShadowLeft");
         Trigger<Instantiator>("Spawner", null).transform.position = new Vector3(6.5f, 4.57f, 40);

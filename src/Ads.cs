@@ -57,9 +57,9 @@ public class Ads : MonoBehaviour
                 InvokeRepeating("videoTimer", 1.0f, 1.0f);
             }
 
-            // An entry containing "1" in selectedBalls marks the ad ball as owned, so polling runs
-            // only while it is locked.
-            if (gameObject.name == "AdBall" && !PlayerPrefs.GetString("selectedBalls").Contains("1"))
+            // An entry "1" in selectedBalls (ids each ended by ':') marks the ad ball as owned, so
+            // polling runs only while it is locked.
+            if (gameObject.name == "AdBall" && !(":" + PlayerPrefs.GetString("selectedBalls")).Contains(":1:"))
             {
                 InvokeRepeating("checkIfAdReady", 2.0f, 1.0f); //we can't show the ad for the ad ball without the user having watched an ad
                                                                // in order to get the prize
@@ -144,13 +144,14 @@ public class Ads : MonoBehaviour
             
             AdRequest request = new AdRequest.Builder().Build();
             // RewardBasedVideoAd.Instance is one shared object. This load replaces any video
-            // requested elsewhere in this class, and every handler added to it with += fires on
-            // each event.
+            // requested elsewhere in this class, so the handlers of that video are taken off
+            // before this one's are added.
             rewardBasedVideo.LoadAd(request, adUnitId);
 
             //ads reward handler
             rewarded = false;
 
+            removeHandlers();
             rewardBasedVideo.OnAdRewarded += AdCallbackhandler;
             rewardBasedVideo.OnAdFailedToLoad += HandleRewardBasedVideoFailedToLoad;
             rewardBasedVideo.OnAdClosed += onAdClosed;
@@ -171,6 +172,7 @@ public class Ads : MonoBehaviour
             AdRequest request = new AdRequest.Builder().Build();
             rewardBasedVideo.LoadAd(request, adUnitId);
 
+            removeHandlers();
             rewardBasedVideo.OnAdRewarded += onFreeAdRewarded;
             rewardBasedVideo.OnAdClosed += onFreeAdClosed;
             rewardBasedVideo.OnAdLoaded += onFreeAdLoaded;
@@ -183,6 +185,27 @@ public class Ads : MonoBehaviour
     public void onFreeAdFailed(object sender, AdFailedToLoadEventArgs args)
     {
         Debug.Log("failed to load ad...." + args.Message + ": " + args);
+    }
+
+    // The shared video instance outlives this object, so every handler it was given is taken off
+    // before another load and when the object goes.
+    void removeHandlers()
+    {
+        rewardBasedVideo.OnAdRewarded -= AdCallbackhandler;
+        rewardBasedVideo.OnAdFailedToLoad -= HandleRewardBasedVideoFailedToLoad;
+        rewardBasedVideo.OnAdClosed -= onAdClosed;
+        rewardBasedVideo.OnAdLoaded -= onAdLoaded;
+        rewardBasedVideo.OnAdRewarded -= onFreeAdRewarded;
+        rewardBasedVideo.OnAdClosed -= onFreeAdClosed;
+        rewardBasedVideo.OnAdLoaded -= onFreeAdLoaded;
+        rewardBasedVideo.OnAdFailedToLoad -= onFreeAdFailed;
+        rewardBasedVideo.OnAdRewarded -= onFreeLifeRewarded;
+        rewardBasedVideo.OnAdLoaded -= onFreeLifeLoaded;
+    }
+
+    void OnDestroy()
+    {
+        removeHandlers();
     }
 
     public void RequestBanner()
@@ -226,6 +249,7 @@ public class Ads : MonoBehaviour
             AdRequest request = new AdRequest.Builder().Build();
             rewardBasedVideo.LoadAd(request, adUnitId);
 
+            removeHandlers();
             rewardBasedVideo.OnAdRewarded += onFreeLifeRewarded;
             rewardBasedVideo.OnAdLoaded += onFreeLifeLoaded;
         }
@@ -276,6 +300,8 @@ public class Ads : MonoBehaviour
 
     private void onFreeAdClosed(object sender, System.EventArgs args)
     {
+        // A video closed early gives no reward, and the flag goes with it.
+        Manager.freeAdPlaying = false;
     }
 
     private void onFreeAdRewarded(object sender, Reward args)
@@ -325,11 +351,12 @@ public class Ads : MonoBehaviour
     private void onAdLoaded(object sender, System.EventArgs args)
     {
         // The power-up box is flagged only for booster videos; videoTimer clears isBooster before
-        // requesting its video.
+        // requesting its video, and it is set again once that video has loaded.
         if (rewardBasedVideo.IsLoaded() == true && isBooster && !GameObject.Find("Game_Manager").GetComponent<Manager>().gameoverBox.activeSelf)
         {
             Manager.showPowerupBox = true;
         }
+        isBooster = true;
     }
 
     private void buildNewAd()
@@ -501,9 +528,6 @@ public class Ads : MonoBehaviour
 
                 Manager.videoImage = "goldStoneTransparent";
             }
-                        
-            Manager.videoReward = "4";
-            Manager.videoImage = "lifeBoxModel";
 
             isBooster = false;
 

@@ -86,10 +86,11 @@ public class Destroyer : MonoBehaviour {
 				} catch {
 				}
 				// Shatter pieces below -11.46 are parked and this script disabled, so they stop
-				// moving.
+				// moving; the rest of this frame's update would move them back from y and z.
 				if (trans.position.y < -11.46f && obj.name.Contains ("shatter")) {
 					trans.position = new Vector3 (-7.1f, 5.445118f, 42.72448f);
 					obj.GetComponent<Destroyer> ().enabled = false;
+					return;
 				}
 				// Pool limits: gold stones at z 6.5, buildings at 0.46, everything else at -26.9.
 				if (obj.name == "GoldStone") {

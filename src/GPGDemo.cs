@@ -70,25 +70,25 @@ public class GPGDemo : UnityEngine.MonoBehaviour {
             PlayGamesPlatform.DebugLogEnabled = true;
             PlayGamesPlatform.Activate();
 
-            // Authenticate is asynchronous, so the leaderboard UI below is requested before this
-            // callback runs, not after sign-in completes.
+            // Authenticate is asynchronous, so the leaderboard UI is requested in its callback,
+            // once sign-in has completed.
             Social.localUser.Authenticate((bool success) =>
             {
                 if (success)
                 {
                     PlayGamesPlatform.Activate();
                     txt.text = "Tap to Play";
+                    // Show default(scores/challenge mode) leaderboard
+                    if (Manager.mode == 2)
+                        ((PlayGamesPlatform)Social.Active).ShowLeaderboardUI(Classicleaderboard);
+                    else
+                        ((PlayGamesPlatform)Social.Active).ShowLeaderboardUI(standardLeaderboard);
                 }
                 else
                 {
                 
                 }
             });
-            // Show default(scores/challenge mode) leaderboard
-            if (Manager.mode == 2)
-                ((PlayGamesPlatform)Social.Active).ShowLeaderboardUI(Classicleaderboard);
-            else
-                ((PlayGamesPlatform)Social.Active).ShowLeaderboardUI(standardLeaderboard);
         }
         else
             GameObject.Find("Plugin Object").GetComponent<Plugin>().showToast("Leaderboard not available in Zigzag Challenge");

@@ -178,7 +178,7 @@ public class Manager : MonoBehaviour
     public static bool levelLoaded;
 
     /// <summary>
-    /// Stays at 350 unless load_Level raises it for zigzag level 2 or higher.
+    /// load_Level sets it to 350, raised for zigzag level 2 or higher.
     /// </summary>
     public static float crossChallengeSpeed = 350;
 
@@ -226,8 +226,8 @@ public class Manager : MonoBehaviour
         scoreMultiply = false;
         scoremultiplyActive = false;
 
-        // This check and the ones at 239 and 381 see the mode left over from the previous load.
-        // The saved mode is only read into the field further down.
+        // This check sees the mode left over from the previous load. The saved mode is only read
+        // into the field further down.
         if (mode == 1 || mode == 2)
         {
             camAnimator = Camera.main.GetComponent<Animator>();
@@ -256,7 +256,7 @@ public class Manager : MonoBehaviour
 
         setFont();   //Sets the fonts of all text components in this scene
 
-        if (mode == 1)
+        if (PlayerPrefs.GetInt("mode") == 1)
         {
             gameSpeed = 0.15f;
         }
@@ -613,13 +613,13 @@ public class Manager : MonoBehaviour
         {
             if (canPlay)
             {
+                int lastScore = score;
 
                 if (scoreMultiply)
                 {
 
-                    // Under the multiplier the score steps by 2. The equality checks below fire
-                    // only when the score lands exactly on their value, so a step of 2 from an odd
-                    // score passes over even targets.
+                    // Under the multiplier the score steps by 2. The checks below fire when the
+                    // step reaches or passes their value, so a step of 2 from an odd score counts.
                     score = score + 2;
                 }
                 else {
@@ -628,7 +628,7 @@ public class Manager : MonoBehaviour
                 }
 
                 //v2.0
-                if (score % 30 == 0)
+                if (score / 30 > lastScore / 30)
                 {
                     // The colour index runs -1, 0, 1 … 10, then returns to -1, moving one step
                     // every 30 points. For example, 30 points gives 0 and 60 gives 1.
@@ -643,7 +643,7 @@ public class Manager : MonoBehaviour
                     colorTransitionT = 0;
                 }
 
-                if (score == firstSpeedIncrement)
+                if (lastScore < firstSpeedIncrement && score >= firstSpeedIncrement)
                 {
                     // Calls increase_Speed every second, starting after 0.2 s. The method cancels
                     // itself once the cap for the current stage is reached.
@@ -652,7 +652,7 @@ public class Manager : MonoBehaviour
 
                 if (mode == 2)
                 {
-                    if (score == secondSpeedIncrement)
+                    if (lastScore < secondSpeedIncrement && score >= secondSpeedIncrement)
                     {
                         InvokeRepeating("increase_Speed", 0.2f, 1);
                     }
@@ -974,9 +974,9 @@ public class Manager : MonoBehaviour
     {
         if (mode == 2)
         {
-            // Classic has two stages. Up to the first speed-up point, the speed rises from 0.17 to
-            // about 0.18. After that it climbs to about 0.23, one 0.01 step per second.
-            if (score < (firstSpeedIncrement + 1))
+            // Classic has two stages. From the first speed-up point, the speed rises from 0.17 to
+            // about 0.18. From the second it climbs to about 0.23, one 0.01 step per second.
+            if (score < secondSpeedIncrement)
             {
                 if (gameSpeed < 0.18f)
                 {
@@ -1178,6 +1178,20 @@ public class Manager : MonoBehaviour
 
         int currentBall = PlayerPrefs.GetInt("currentBall");
 
+        //Updated speed for cross challenge
+
+        if (levelToLoad >= 3)
+        {
+            crossChallengeSpeed = 500;
+        }
+        else if (levelToLoad > 1)
+        {
+            crossChallengeSpeed = 450;
+        }
+        else
+        {
+            crossChallengeSpeed = 350;
+        }
 
         // Ball ids above 12 map into the balls list with an offset of 13. For example, id 13 uses
         // balls[0].
@@ -1188,16 +1202,6 @@ public class Manager : MonoBehaviour
         }
         else //selectred balls
         {
-            //Updated speed for cross challenge
-
-            if (levelToLoad >= 3)
-            {
-                crossChallengeSpeed = 500;
-            }
-            else if (levelToLoad > 1)
-            {
-                crossChallengeSpeed = 450;
-            }
             // Ids 0–7 use the basic ball and 8–11 the two-face ball. Id 12 falls through to the
             // dot ball. Each id picks its texture "myball" plus the id.
             if (currentBall >= 0 && currentBall <= 7)   //Basic Ball

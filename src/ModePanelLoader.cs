@@ -25,7 +25,8 @@ public class ModePanelLoader : MonoBehaviour
 	void onButtonClick (string text)
 	{
 
-		if (Manager.mode == 1) {
+		// The speed follows the mode chosen now, not the one stored from the last run.
+		if (text == "INSANE") {
 			Manager.gameSpeed = 0.15f;
 		} else {
 			Manager.gameSpeed = 0.17f;

@@ -200,6 +200,11 @@ using System;
                        // The box hides only when the field is non-empty.
                        animNameUpdateBox.SetInteger("hide", 1);
                    }
+                   else
+                   {
+                       // An empty name is not sent, so the stored one stays.
+                       return;
+                   }
                }
                 else
                 {
@@ -207,6 +212,11 @@ using System;
                    {
                        PlayerPrefs.SetString("username", txtUsername.text);
                        animNameBox.SetInteger("hide", 1);
+                   }
+                   else
+                   {
+                       // As offline, a new player without a name is not registered.
+                       return;
                    }
                 }
 
@@ -313,11 +323,11 @@ using System;
 				var updatetxt = JsonConvert.DeserializeObject<Updater> (result);
 				string txt = updatetxt.message;
 				Debug.Log (updatetxt.message);
-				// float.Parse uses the current culture and compares versions as numbers, so "1.10"
-				// reads as 1.1 and is lower than "1.9". A "version" string must already be stored
-				// in PlayerPrefs.
-				float version = float.Parse (updatetxt.version);
-				float currentVer = float.Parse (PlayerPrefs.GetString ("version"));
+				// float.Parse reads the dot as the decimal point whatever the device's culture, and
+				// compares versions as numbers, so "1.10" reads as 1.1 and is lower than "1.9". A
+				// "version" string must already be stored in PlayerPrefs.
+				float version = float.Parse (updatetxt.version, System.Globalization.CultureInfo.InvariantCulture);
+				float currentVer = float.Parse (PlayerPrefs.GetString ("version"), System.Globalization.CultureInfo.InvariantCulture);
 				if (updateBox == null) {
 					Debug.Log ("update box is null");
 				}

@@ -315,9 +315,13 @@ namespace UnityEngine
         {
             foreach (GameObject g in Tree(root))
             {
-                g.destroyed = true;
                 foreach (Component c in g.components)
+                {
+                    if (c is MonoBehaviour b && b.awoken && !b.destroyed)
+                        Run(b, "OnDestroy");
                     c.destroyed = true;
+                }
+                g.destroyed = true;
                 objects.Remove(g);
             }
             if (root.transform.parentTransform != null)

@@ -4,7 +4,8 @@ public class AdsTests
     [Fact]
     public void VideoCountdownOffersARewardThatWatchingPays()
     {
-        string output = Player.Play("wait 4.5; show; wait 1; show; send Buttons onVideo_click; show; send AdManager ShowAd; wait 0.1; show; prefs; send ConfirmBox onConfirmBox_end; show", Player.Returning);
+        string output = Player.Play("wait 4.5; show; wait 1; show; send Buttons onVideo_click; show; send AdManager ShowAd; wait 0.1; show; prefs; send ConfirmBox onConfirmBox_end; show",
+            Player.Returning, ("GAME_SEED", "4"));
         string[] shows = output.Split("Plugin Object\n");
         Assert.DoesNotContain("YOUR_BALL_AD_UNIT_ID", shows[0]);
         Assert.Null(shows[5].Line("ConfirmBox"));
@@ -14,16 +15,23 @@ public class AdsTests
         Assert.Equal("VideoImage [lifeBoxModel]", shows[3].Line("VideoImage"));
         Assert.Equal("ConfirmBox {show=1}", shows[4].Line("ConfirmBox"));
         Assert.Contains("\nlifebox=8\n", output);
+        string gold = Player.Play("wait 5.5; send Buttons onVideo_click; show; send AdManager ShowAd; wait 0.1; prefs", Player.Returning);
+        Assert.Equal("VideoText \"Watch a video and get 50\"", gold.Line("VideoText"));
+        Assert.Equal("VideoImage [goldStoneTransparent]", gold.Line("VideoImage"));
+        Assert.Contains("\ngoldStones=50\n", gold);
+        Assert.Contains("\nlifebox=4\n", gold);
     }
 
     [Fact]
     public void ClosingTheVideoBoxRestartsTheCountdownFrom21000()
     {
-        string output = Player.Play("wait 5.5; send Buttons onVideo_click; send VideoBoxClose onVideoBox_close; wait 20; show; wait 1; show", Player.Returning);
+        string output = Player.Play("wait 5.5; send Buttons onVideo_click; send VideoBoxClose onVideoBox_close; wait 20; show; wait 1; show; send AdManager ShowAd; wait 0.1; prefs", Player.Returning);
         string[] shows = output.Split("Plugin Object\n");
         Assert.Single(shows[0].Split('\n'), l => l == "[ads] video YOUR_BALL_AD_UNIT_ID requested");
         Assert.Contains("[ads] video YOUR_BALL_AD_UNIT_ID requested", shows[1]);
         Assert.Null(shows[1].Line("VideoBox"));
+        // The second video's reward is paid once, though the first video's load came before it.
+        Assert.Contains("\ngoldStones=50\n", output);
     }
 
     [Fact]
@@ -77,6 +85,8 @@ public class AdsTests
         string[] shows = output.Split("Plugin Object\n");
         Assert.Equal("PowerupLimit \"You scored more than 50!\"", shows[1].Line("PowerupLimit"));
         Assert.Contains("  PowerupBox {show=1}\n    bridgeStone\n    PowerupTitle\n", shows[1]);
+        // The boost video replaced the free gold one, so the free gold offer is not shown for it.
+        Assert.DoesNotContain("VideoIcon", shows[1]);
         Assert.DoesNotContain("PowerupBox", shows[2]);
         Assert.Contains("\nbridgeTime=11\n", output);
         Assert.Contains("\nhalo=10\n", output);

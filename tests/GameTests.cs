@@ -54,6 +54,18 @@ public class GameTests
     }
 
     [Fact]
+    public void ClassicSpeedRisesInTwoStagesAlsoUnderTheMultiplier()
+    {
+        // With a best above 100 the speed-ups come at 20 and 40; the jump lift shows the speed band.
+        string output = Player.Play("click CLASSIC; wait 27; tap 900; show; enter Score_Multiplier PlayerRight; wait 20; tap 100; show",
+            Player.Returning.Replace("i score=0", "i score=101"), ("GAME_SEED", "12"));
+        string[] shows = output.Split("Plugin Object\n");
+        Assert.Contains("BasicBall(Clone) @(8.71, 4.57, 20.74) v(0.00, 11.00, 0.00)", shows[1]);
+        // From 27 the multiplier's steps of 2 pass over 40, and the second speed-up still comes.
+        Assert.Contains("BasicBall(Clone) @(4.43, 4.57, 20.74) v(0.00, 9.90, 0.00)", shows[2]);
+    }
+
+    [Fact]
     public void GameOverStopsPlayAndShowsBalanceAndCost()
     {
         string output = Player.Play("click CLASSIC; wait 2.1; enter \"Jump disabler\" PlayerRight; wait 2; show", Player.Returning);

@@ -22,8 +22,10 @@ public class PoolTests
     [Fact]
     public void InsaneTakesTheInsaneBrickFromThePool()
     {
-        string output = Player.Play("click INSANE; wait 0.1; enter Spawner \"Blue Instantiate\"; show", Player.Returning);
+        string output = Player.Play("click INSANE; wait 0.1; enter Spawner \"Blue Instantiate\"; show; wait 1; show", Player.Returning);
         Assert.Contains("  Blue Brick5 @(8.68, 4.57, 40.00)\n", output);
+        // Insane runs at 0.15 a frame, though classic was the mode stored from the last run.
+        Assert.Contains("  Blue Brick5 @(8.68, 4.57, 32.65)\n", output);
     }
 
     [Fact]
@@ -51,7 +53,7 @@ public class PoolTests
     {
         string output = Player.Play("click CLASSIC; wait 35; enter StoneDestruct PlayerRight; " + Spawns(7)
             + "enter HolePass PlayerLeft; hit HoleBrick PlayerLeft; show; exit HolePass PlayerLeft; hit HoleBrick PlayerLeft; show; "
-            + "hit HoleBrick PlayerRight; show", Player.Returning, ("GAME_SEED", "3"));
+            + "hit HoleBrick PlayerRight; show; send Buttons onRevive; send shatterBlueBrick destroy; wait 3; show", Player.Returning, ("GAME_SEED", "3"));
         string[] shows = output.Split("Plugin Object\n");
         Assert.Contains("    HoleBrick @(4.36, 4.57, 39.66)\n", shows[1]);
         Assert.Null(shows[1].Line("GameOverBox"));
@@ -59,6 +61,7 @@ public class PoolTests
         Assert.Null(shows[3].Line("HoleBrick"));
         Assert.Equal("shatterBlueBrick @(4.36, 8.34, 39.49)", shows[3].Line("shatterBlueBrick"));
         Assert.Equal("BrickBreak (playing)", shows[3].Line("BrickBreak"));
+        Assert.Equal("shatterBlueBrick @(-7.10, 5.45, 42.72)", shows[4].Line("shatterBlueBrick"));
     }
 
     [Fact]

@@ -4,8 +4,10 @@ public class ServiceTests
     [Fact]
     public void FirstLaunchRegistersTheTypedName()
     {
-        string output = Player.Play("wait 0.1; show; type Username bob; send Server setUser false; wait 0.1; prefs");
+        string output = Player.Play("wait 0.1; show; send Server setUser false; wait 0.1; prefs; type Username bob; send Server setUser false; wait 0.1; prefs");
         Assert.Equal("RegisterBox {show=1}", output.Line("RegisterBox"));
+        Assert.DoesNotContain("&name=&", output);
+        Assert.Contains("\nserverRegistered=0\n", output);
         Assert.Contains("[service] task=add&deviceId=&name=bob&lastseen=", output);
         Assert.Contains("\nusername=bob\n", output);
         Assert.Contains("\nserverRegistered=1\n", output);
@@ -33,6 +35,8 @@ public class ServiceTests
         Assert.Contains(".openInStore(com.unity3d.player.UnityPlayer.currentActivity)", output);
         Assert.Contains("[service] task=setLastSeen&lastSeen=", output);
         Assert.Contains("&name=bob", output);
+        string comma = Player.Play("wait 0.2; show", Player.Returning, ("GAME_SERVICE_VERSION", "2.4"), ("LC_ALL", "de_DE.UTF-8"));
+        Assert.Equal("UpdateBox {show=1}", comma.Line("UpdateBox"));
     }
 
     [Fact]
@@ -61,8 +65,9 @@ public class ServiceTests
     [Fact]
     public void NameUpdateAndReviewReachTheService()
     {
-        string output = Player.Play("wait 0.2; send Server showNameUpdateBox; type NewUsername alice; send Server setUser true; wait 0.1; "
+        string output = Player.Play("wait 0.2; send Server showNameUpdateBox; send Server setUser true; wait 0.1; type NewUsername alice; send Server setUser true; wait 0.1; "
             + "send Server setReview_click 2; wait 0.1; show; prefs", Player.Returning);
+        Assert.DoesNotContain("newname=&", output);
         Assert.Contains("[service] task=updateUser&newname=alice&name=bob", output);
         Assert.Contains("[service] task=setReview&review=zigzag&name=alice", output);
         Assert.Equal("NameUpdateBox {hide=1,show=1}", output.Line("NameUpdateBox"));
@@ -85,8 +90,9 @@ public class ServiceTests
     [Fact]
     public void LeaderboardOfTheModeOrAToastInZigzag()
     {
-        string output = Player.Play("wait 0.1; send \"Google Play\" OnShowLeaderBoard; click ZIGZAG; send \"Google Play\" OnShowLeaderBoard", Player.Returning);
-        Assert.Contains("[play games] leaderboard YOUR_CLASSIC_LEADERBOARD_ID", output);
+        string output = Player.Play("send \"Google Play\" OnShowLeaderBoard; click ZIGZAG; send \"Google Play\" OnShowLeaderBoard", Player.Returning);
+        // Asked before the launch sign-in has answered, the board comes once its own sign-in has.
+        Assert.Contains("[play games] signed in\n[play games] leaderboard YOUR_CLASSIC_LEADERBOARD_ID", output);
         Assert.Contains(".showToast(com.unity3d.player.UnityPlayer.currentActivity, Leaderboard not available in Zigzag Challenge)", output);
     }
 

@@ -45,11 +45,14 @@ public class ZigzagTests
     [Fact]
     public void LaterLevelsAreFaster()
     {
-        string output = Player.Play("click ZIGZAG; click 3; wait 0.1; show; send Buttons onHome; wait 0.1; click 4; wait 0.1; show",
+        string output = Player.Play("click ZIGZAG; click 3; wait 0.1; show; send Buttons onHome; wait 0.1; click 4; wait 0.1; show; send Buttons onHome; wait 0.1; click 1; wait 0.1; show",
             Player.Returning + "i 2=0\ni 3=0\ni 4=0\n");
         string[] shows = output.Split("Plugin Object\n");
         Assert.Contains("BasicBall(Clone) @(14.00, 4.57, 20.00) v(-6.05, 0.00, 6.66)", shows[1]);
         Assert.Contains("BasicBall(Clone) @(15.00, 4.57, 25.00) v(-6.72, 0.00, 7.40)", shows[2]);
+        Assert.Contains("BasicBall(Clone) @(12.00, 4.57, 10.00) v(-4.71, 0.00, 5.18)", shows[3]);
+        string free = Player.Play("click ZIGZAG; click 4; wait 0.1; show", Player.Returning.Replace("currentBall=0", "currentBall=14") + "i 2=0\ni 3=0\ni 4=0\n");
+        Assert.Contains("FreeBall1(Clone) @(15.00, 4.57, 25.00) v(-6.72, 0.00, 7.40)", free);
     }
 
     [Fact]
