@@ -380,7 +380,7 @@ public class Ads : MonoBehaviour
     {
     }
 
-    private void AdCallbackhandler(System.Object sender, Reward args)
+    private void AdCallbackhandler(object sender, Reward args)
     {
         //check img if on life
         if (gameObject.name == "AdManager")

@@ -94,7 +94,7 @@ public class Button_Events : MonoBehaviour {
 	}
  
 	public void notificationOK(){
-		GameObject croc = GameObject.Find ("Canvas").gameObject.transform.GetChild (7).gameObject;
+		GameObject croc = GameObject.Find ("Canvas").transform.GetChild (7).gameObject;
 		croc.SetActive (false);
 		Manager.notificationShown = false;
 	}

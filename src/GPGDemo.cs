@@ -7,7 +7,7 @@ using UnityEngine.SocialPlatforms;
 /// Signs in to Google Play Games once per launch and reports the stored high score, and opens the
 /// leaderboard matching the current mode.
 /// </summary>
-public class GPGDemo : UnityEngine.MonoBehaviour {
+public class GPGDemo : MonoBehaviour {
 
     private string Classicleaderboard =  "YOUR_CLASSIC_LEADERBOARD_ID";
     private string standardLeaderboard = "YOUR_STANDARD_LEADERBOARD_ID";

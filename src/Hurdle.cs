@@ -17,35 +17,35 @@ public class Hurdle : MonoBehaviour {
             // still collides normally.
             if (Manager.destructStoneEnable && Manager.affectedBall == other.gameObject)
             {
-                shatterBlue = GameObject.Find("shatterBlueBrick").gameObject;
+                shatterBlue = GameObject.Find("shatterBlueBrick");
                 // The shared shatter object is deactivated first so reactivating it below restarts
                 // its effect at the new position.
                 shatterBlue.SetActive(false);
 
-                float shatterPositionY = base.transform.position.y;
-                if (base.gameObject.name == "HoleBrick")
+                float shatterPositionY = transform.position.y;
+                if (gameObject.name == "HoleBrick")
                 {
                     // HoleBrick uses a fixed shatter height of 8.34 instead of its own y position.
                     shatterPositionY = 8.34f;
                 }
                 Manager.playBrickBeakingAudio = true;
-                shatterBlue.transform.position = new Vector3(base.transform.position.x, shatterPositionY, base.transform.position.z);
+                shatterBlue.transform.position = new Vector3(transform.position.x, shatterPositionY, transform.position.z);
                 shatterBlue.GetComponent<Destroyer>().enabled = true;
                 // The brick is hidden before the shatter effect is shown, so both never appear
                 // together.
-                base.gameObject.SetActive(false);
+                gameObject.SetActive(false);
                 shatterBlue.SetActive(true);
             }
             else
             {
-                if (base.gameObject.name == "HoleBrick")
+                if (gameObject.name == "HoleBrick")
                 {
                     // A HoleBrick ends the game only if the right ball has not been flagged as
                     // passed; no hit sound plays otherwise.
                     if (!Manager.holeBrickRightPassed)
                     {
                         Manager.playBrickHitSound = true;
-                        GameObject.Find("Jump disabler").gameObject.GetComponent<Fall_Trigger>().game_over();
+                        GameObject.Find("Jump disabler").GetComponent<Fall_Trigger>().game_over();
                     }
                 }
                 else
@@ -55,7 +55,7 @@ public class Hurdle : MonoBehaviour {
                     // the right ball has not passed.
                     if (!Manager.hurdleRightPassed)
                     {
-                        GameObject.Find("Jump disabler").gameObject.GetComponent<Fall_Trigger>().game_over();
+                        GameObject.Find("Jump disabler").GetComponent<Fall_Trigger>().game_over();
                     }
                 }
             }
@@ -66,29 +66,29 @@ public class Hurdle : MonoBehaviour {
             // flags.
             if (Manager.destructStoneEnable && Manager.affectedBall == other.gameObject)
             {
-                shatterRed = GameObject.Find("shatterRedBrick").gameObject;
+                shatterRed = GameObject.Find("shatterRedBrick");
                 shatterRed.SetActive(false);
-                float shatterPositionY = base.transform.position.y;
+                float shatterPositionY = transform.position.y;
 
 
-                if (base.gameObject.name == "HoleBrick")
+                if (gameObject.name == "HoleBrick")
                 {
                     shatterPositionY = 8.34f;
                 }
                 Manager.playBrickBeakingAudio = true;
-                shatterRed.transform.position = new Vector3(base.transform.position.x, shatterPositionY, base.transform.position.z);
+                shatterRed.transform.position = new Vector3(transform.position.x, shatterPositionY, transform.position.z);
                 shatterRed.GetComponent<Destroyer>().enabled = true;
-                base.gameObject.SetActive(false);
+                gameObject.SetActive(false);
                 shatterRed.SetActive(true);
             }
             else
             {
-                if (base.gameObject.name == "HoleBrick")
+                if (gameObject.name == "HoleBrick")
                 {
                     if (!Manager.holeBrickLeftPassed)
                     {
                         Manager.playBrickHitSound = true;
-                        GameObject.Find("Jump disabler").gameObject.GetComponent<Fall_Trigger>().game_over();
+                        GameObject.Find("Jump disabler").GetComponent<Fall_Trigger>().game_over();
                     }
                 }
                 else
@@ -96,7 +96,7 @@ public class Hurdle : MonoBehaviour {
                     Manager.playBrickHitSound = true;
                     if (!Manager.hurdleLeftPassed)
                     {
-                        GameObject.Find("Jump disabler").gameObject.GetComponent<Fall_Trigger>().game_over();
+                        GameObject.Find("Jump disabler").GetComponent<Fall_Trigger>().game_over();
                     }
                 }
             }

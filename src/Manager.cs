@@ -583,7 +583,7 @@ public class Manager : MonoBehaviour
                    
                     highScoreAnim.SetInteger("play", 1);
                     string scoreTemp = score.ToString();
-                    GameObject.Find("Google Play").gameObject.GetComponent<GPGDemo>().OnAddScoreToLeaderBorad(long.Parse(scoreTemp));
+                    GameObject.Find("Google Play").GetComponent<GPGDemo>().OnAddScoreToLeaderBorad(long.Parse(scoreTemp));
                 }
                 catch { }
             }
@@ -726,10 +726,10 @@ public class Manager : MonoBehaviour
         if (startGame && !canPlay && score == 0)
         {
             showGoogle = false;
-            GameObject loadingObj = GameObject.Find("AdManager").gameObject.GetComponent<Ads>().loading;
+            GameObject loadingObj = GameObject.Find("AdManager").GetComponent<Ads>().loading;
             if (loadingObj.activeSelf == true)
             {
-                GameObject.Find("AdManager").gameObject.GetComponent<Ads>().loading.SetActive(false);
+                GameObject.Find("AdManager").GetComponent<Ads>().loading.SetActive(false);
             }
 
             UIAnim.SetInteger("hide", 1);
@@ -1019,7 +1019,7 @@ public class Manager : MonoBehaviour
 
     void setFont()
     {
-        Text[] allText = FindObjectsOfType(typeof(UnityEngine.UI.Text)) as Text[];
+        Text[] allText = FindObjectsOfType(typeof(Text)) as Text[];
         FontSetter.setFont(allText);
     }
 
@@ -1112,7 +1112,7 @@ public class Manager : MonoBehaviour
     {
         if (mode != 3)
         {
-            Text reviveCost = gameoverBox.transform.GetChild(2).gameObject.transform.GetChild(2).gameObject.GetComponent<Text>();
+            Text reviveCost = gameoverBox.transform.GetChild(2).GetChild(2).GetComponent<Text>();
             // The cost is the number shown on the game over box, that is, lifeboxRequired before
             // it was doubled. int.Parse throws if that text is not a number.
             int cost = int.Parse(reviveCost.text);
@@ -1245,8 +1245,8 @@ public class Manager : MonoBehaviour
             // Children 0 and 1 of a level prefab mark the right and left start points.
             GameObject currentLevel = Instantiate(levels[levelToLoad]) as GameObject;
 
-            Vector3 rightPosition = currentLevel.transform.GetChild(0).gameObject.transform.position;
-            Vector3 leftPosition = currentLevel.transform.GetChild(1).gameObject.transform.position;
+            Vector3 rightPosition = currentLevel.transform.GetChild(0).position;
+            Vector3 leftPosition = currentLevel.transform.GetChild(1).position;
             ballRight.transform.position = new Vector3(rightPosition.x, rightPosition.y, rightPosition.z);
             ballLeft.transform.position = new Vector3(leftPosition.x, leftPosition.y, leftPosition.z);
             ballRight.transform.eulerAngles = new Vector3(0, -42.26f, 0);

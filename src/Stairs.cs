@@ -11,7 +11,7 @@ public class Stairs : MonoBehaviour {
 	{
 		// Contains matches both PlayerLeft and PlayerRight, so either ball ends the game.
 		if (other.gameObject.tag.Contains ("Player")) {
-			GameObject.Find ("Jump disabler").gameObject.GetComponent<Fall_Trigger> ().game_over ();
+			GameObject.Find ("Jump disabler").GetComponent<Fall_Trigger> ().game_over ();
 		}
 	}
 }
