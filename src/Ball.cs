@@ -71,7 +71,6 @@ public class Ball : MonoBehaviour {
 		haloRight.enabled = false;
 		haloLeft.enabled = false;
 
-		trans1 = transform;
 		r1 = ball1.GetComponent <Rigidbody>();
 		r2 = ball2.GetComponent <Rigidbody>();
 
@@ -187,7 +186,6 @@ public class Ball : MonoBehaviour {
 			// tutBasicCount and frees the kinematic balls before the jump.
 			if (Manager.canPlay || (Manager.isTutorial && Manager.score > 0)) {
 				try {
-					Touch[] myTouches = Input.touches;
 					for (int i = 0; i < Input.touchCount; i++) { 
 						if (Input.GetTouch (i).phase == TouchPhase.Began) {
 
@@ -247,7 +245,6 @@ public class Ball : MonoBehaviour {
 				}
 
 				try {
-					Touch[] myTouches = Input.touches; 
 					for (int i = 0; i < Input.touchCount; i++) { 
 						if (Input.GetTouch (i).phase == TouchPhase.Began) {
 

@@ -41,10 +41,9 @@ public class GPGDemo : MonoBehaviour {
                         {
                             PlayGamesPlatform.Activate();
                             //get highscore from sharedPreferences
-                            string highscore = (PlayerPrefs.GetInt("score")).ToString();
                             // The stored best score is pushed as soon as sign-in succeeds; a
                             // missing "score" key reads as 0 and reports 0.
-                            OnAddScoreToLeaderBorad(long.Parse(highscore));
+                            OnAddScoreToLeaderBorad(PlayerPrefs.GetInt("score"));
                         }
                         else
                         {
@@ -119,12 +118,6 @@ public class GPGDemo : MonoBehaviour {
                             // send the real score.
                             if (PlayerPrefs.GetInt("reset") == 0)
                                 PlayerPrefs.SetInt("reset", 1);
-
-                            string highscore = score.ToString();
-                            int high = int.Parse(highscore);
-                            string username = PlayerPrefs.GetString("username");
-                            string token = PlayerPrefs.GetString("token");
-                            string version = PlayerPrefs.GetString("version");
                         }
                     });
                 }
@@ -136,12 +129,6 @@ public class GPGDemo : MonoBehaviour {
                         {
                             if (PlayerPrefs.GetInt("reset") == 0)
                                 PlayerPrefs.SetInt("reset", 1);
-
-                            string highscore = score.ToString();
-                            int high = int.Parse(highscore);
-                            string username = PlayerPrefs.GetString("username");
-                            string token = PlayerPrefs.GetString("token");
-                            string version = PlayerPrefs.GetString("version");
                         }
                     });
                 }

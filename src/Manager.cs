@@ -582,8 +582,7 @@ public class Manager : MonoBehaviour
                     }
                    
                     highScoreAnim.SetInteger("play", 1);
-                    string scoreTemp = score.ToString();
-                    GameObject.Find("Google Play").GetComponent<GPGDemo>().OnAddScoreToLeaderBorad(long.Parse(scoreTemp));
+                    GameObject.Find("Google Play").GetComponent<GPGDemo>().OnAddScoreToLeaderBorad(score);
                 }
                 catch { }
             }
@@ -704,8 +703,6 @@ public class Manager : MonoBehaviour
 
                 Text myLifebox = gameoverBox.transform.GetChild(2).transform.GetChild(2).gameObject.GetComponent<Text>();
 
-                GameObject videoIconTemp = gameoverBox.transform.GetChild(5).gameObject;
-
                 lifebox = PlayerPrefs.GetInt("lifebox");
 
                 reviveCost.text = lifebox.ToString();
@@ -729,7 +726,7 @@ public class Manager : MonoBehaviour
             GameObject loadingObj = GameObject.Find("AdManager").GetComponent<Ads>().loading;
             if (loadingObj.activeSelf == true)
             {
-                GameObject.Find("AdManager").GetComponent<Ads>().loading.SetActive(false);
+                loadingObj.SetActive(false);
             }
 
             UIAnim.SetInteger("hide", 1);
@@ -1118,13 +1115,12 @@ public class Manager : MonoBehaviour
             int cost = int.Parse(reviveCost.text);
             // Saves the balance as it stands before any deduction.
             PlayerPrefs.SetInt("lifebox", lifebox);
-            int currentLifebox = lifebox;
 
             // A paid revive goes ahead only when the balance covers the cost. Otherwise the box
             // plays its "revive" animation and the run stays over.
             if (!isFree)
             {
-                if (currentLifebox >= cost)
+                if (lifebox >= cost)
                 {
                     //has enough funds to revive
                     lifebox -= cost;
@@ -1247,8 +1243,8 @@ public class Manager : MonoBehaviour
 
             Vector3 rightPosition = currentLevel.transform.GetChild(0).position;
             Vector3 leftPosition = currentLevel.transform.GetChild(1).position;
-            ballRight.transform.position = new Vector3(rightPosition.x, rightPosition.y, rightPosition.z);
-            ballLeft.transform.position = new Vector3(leftPosition.x, leftPosition.y, leftPosition.z);
+            ballRight.transform.position = rightPosition;
+            ballLeft.transform.position = leftPosition;
             ballRight.transform.eulerAngles = new Vector3(0, -42.26f, 0);
             ballLeft.transform.eulerAngles = new Vector3(0, 43.498f, 0);
 

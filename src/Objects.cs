@@ -34,7 +34,7 @@ public class Objects : MonoBehaviour
 				// The effect must be the parent's second child. It is moved onto this box before
 				// being shown.
 				GameObject two_up_effect = transform.parent.GetChild (1).gameObject;
-				two_up_effect.transform.position = new Vector3 (transform.position.x, transform.position.y, transform.position.z);
+				two_up_effect.transform.position = transform.position;
 
 				two_up_effect.SetActive (true);
 				gameObject.SetActive (false);

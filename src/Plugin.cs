@@ -26,7 +26,7 @@ public class Plugin:MonoBehaviour
 	{
 		int isServerRegistered = PlayerPrefs.GetInt ("serverRegistered");
 		// Any nonzero stored flag counts as registered. A missing key reads as 0.
-		bool isReg = (isServerRegistered == 0) ? false : true;
+		bool isReg = isServerRegistered != 0;
 
 		pluginClass.CallStatic ("setAlarm", jo, PlayerPrefs.GetString ("username"), isReg);
 	}

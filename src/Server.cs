@@ -97,11 +97,10 @@ using System;
 				{
 					if (username != string.Empty) 
 					{
-						string name = PlayerPrefs.GetString ("username");
-                        greetings.Add("Hi " + name + "!");
-                        greetings.Add("Hello " + name + "!");
-                        greetings.Add("Welcome " + name + "!");
-                        greetings.Add("Glad to see you, " + name + "!");
+                        greetings.Add("Hi " + username + "!");
+                        greetings.Add("Hello " + username + "!");
+                        greetings.Add("Welcome " + username + "!");
+                        greetings.Add("Glad to see you, " + username + "!");
                         // The int overload excludes the upper bound, so this yields 0 to 3, one
                         // per greeting above. Adding a greeting means raising the 4.
                         int rnd = UnityEngine.Random.Range(0, 4);
@@ -172,7 +171,6 @@ using System;
                     {
                         PlayerPrefs.SetString("username", txtUsername.text);
                         animNameBox.SetInteger("hide", 1);
-                        PlayerPrefs.SetString("username", txtUsername.text);
                         bool isRegistered = plugin.GetComponent<Plugin>().isRegisteredFromService();
                         if (!isRegistered)
                         {
@@ -300,7 +298,6 @@ using System;
 		//submit user's review to server
 		IEnumerator setReview (string mode)
 		{
-			string devicename = SystemInfo.deviceName;
 			// The review is one of three fixed lowercase words from setReview_click, which is why
 			// it goes unescaped while the name is escaped.
 			string url = baseurl + "task=setReview&review=" + mode+"&name=" + escape(PlayerPrefs.GetString("username"));
@@ -387,7 +384,6 @@ using System;
 			yield return www;
 			if (www.error == null) {
 
-				string result = getdata (www.text);
 				Debug.Log ("lastseen result:" + www.text);
 
 			}
@@ -432,8 +428,7 @@ using System;
 			// {"version":"1.2"} end' gives '{"version":"1.2"}'. Nesting is not supported:
 			// {"a":{"b":1}} gives {"a":{"b":1}. Returns null when there is no match.
 			string reg = "\\{([^}]*)\\}";
-			string orig = text;
-			MatchCollection mc = Regex.Matches (orig, reg);
+			MatchCollection mc = Regex.Matches (text, reg);
 			foreach (Match m in mc) {				
 				return "{" + m.Groups [1] + "}";
 			}
@@ -446,8 +441,7 @@ using System;
 			// Same match as getJson but without the braces, so "{done}" gives "done". Returns null
 			// when there is no match.
 			string reg = "\\{([^}]*)\\}";
-			string orig = text;
-			MatchCollection mc = Regex.Matches (orig, reg);
+			MatchCollection mc = Regex.Matches (text, reg);
 			foreach (Match m in mc) {				
 				return m.Groups [1].ToString ();
 			}

@@ -251,7 +251,6 @@ namespace UnityEngine
         static List<Touch> touchList = new List<Touch>();
         static List<KeyCode> keys = new List<KeyCode>();
 
-        public static Touch[] touches { get { return touchList.ToArray(); } }
         public static int touchCount { get { return touchList.Count; } }
 
         public static Touch GetTouch(int index) { return touchList[index]; }
@@ -292,11 +291,6 @@ namespace UnityEngine
         }
 
         public static void OpenURL(string url) { Debug.Log("[app] open " + url); }
-    }
-
-    public static class SystemInfo
-    {
-        public static string deviceName { get { return "stand-in device"; } }
     }
 
     public static class Debug
