@@ -152,7 +152,7 @@ public class Ads : MonoBehaviour
             rewarded = false;
 
             removeHandlers();
-            rewardBasedVideo.OnAdRewarded += AdCallbackhandler;
+            rewardBasedVideo.OnAdRewarded += onAdRewarded;
             rewardBasedVideo.OnAdFailedToLoad += HandleRewardBasedVideoFailedToLoad;
             rewardBasedVideo.OnAdClosed += onAdClosed;
             rewardBasedVideo.OnAdLoaded += onAdLoaded;
@@ -191,7 +191,7 @@ public class Ads : MonoBehaviour
     // before another load and when the object goes.
     void removeHandlers()
     {
-        rewardBasedVideo.OnAdRewarded -= AdCallbackhandler;
+        rewardBasedVideo.OnAdRewarded -= onAdRewarded;
         rewardBasedVideo.OnAdFailedToLoad -= HandleRewardBasedVideoFailedToLoad;
         rewardBasedVideo.OnAdClosed -= onAdClosed;
         rewardBasedVideo.OnAdLoaded -= onAdLoaded;
@@ -380,7 +380,7 @@ public class Ads : MonoBehaviour
     {
     }
 
-    private void AdCallbackhandler(object sender, Reward args)
+    private void onAdRewarded(object sender, Reward args)
     {
         //check img if on life
         if (gameObject.name == "AdManager")
@@ -388,16 +388,16 @@ public class Ads : MonoBehaviour
             // videoImage, set by videoTimer, selects which reward branch runs.
             if (Manager.videoImage == "lifeBoxModel")
             {
-                int tempVar = PlayerPrefs.GetInt("lifebox");
+                int lifeboxes = PlayerPrefs.GetInt("lifebox");
                 // videoReward is stored as a string, and int.Parse throws on anything that is not
                 // a whole number.
                 int bonus = int.Parse(Manager.videoReward);
 
-                tempVar = tempVar + bonus;
+                lifeboxes = lifeboxes + bonus;
                 // 21000 restarts the countdown, which videoTimer runs down in 21 ticks of 1000.
                 Manager.videoInterval = 21000;
                 Manager.showVideoIcon = false;
-                PlayerPrefs.SetInt("lifebox", tempVar);
+                PlayerPrefs.SetInt("lifebox", lifeboxes);
             }
             else if (Manager.videoImage == "bridgeStone")
             {
@@ -434,16 +434,16 @@ public class Ads : MonoBehaviour
             else
             {
                 //check if it is goldStone
-                int tempVar = PlayerPrefs.GetInt("goldStones");
+                int stones = PlayerPrefs.GetInt("goldStones");
                 int bonus = int.Parse(Manager.videoReward);
 
-                Debug.Log("current GStones: " + tempVar + ", Bonus GStones: " + bonus);
+                Debug.Log("current GStones: " + stones + ", Bonus GStones: " + bonus);
 
-                tempVar = tempVar + bonus;
-                PlayerPrefs.SetInt("goldStones", tempVar);
+                stones = stones + bonus;
+                PlayerPrefs.SetInt("goldStones", stones);
 
                 //update gStones
-                GameObject.Find("Game_Manager").GetComponent<Manager>().gStoneText.text = "" + tempVar;
+                GameObject.Find("Game_Manager").GetComponent<Manager>().gStoneText.text = "" + stones;
 
                 //minimize interval
                 Manager.videoInterval = 21000;
@@ -458,9 +458,9 @@ public class Ads : MonoBehaviour
             //get ad ball
             PlayerPrefs.SetInt("currentBall", 1);
 
-            string texts = PlayerPrefs.GetString("selectedBalls");
-            texts += "1:";
-            PlayerPrefs.SetString("selectedBalls", texts);
+            string selectedBalls = PlayerPrefs.GetString("selectedBalls");
+            selectedBalls += "1:";
+            PlayerPrefs.SetString("selectedBalls", selectedBalls);
 
             try
             {
@@ -499,9 +499,9 @@ public class Ads : MonoBehaviour
         if (Manager.videoInterval == 0)
         {
             //check for win
-            int tempy = UnityEngine.Random.Range(0, 18);
+            int roll = UnityEngine.Random.Range(0, 18);
 
-            if ((tempy == 6) || (tempy == 17))
+            if ((roll == 6) || (roll == 17))
             {
                 Manager.videoReward = "4";
 
@@ -511,13 +511,13 @@ public class Ads : MonoBehaviour
             {
                 // A second roll picks the gold amount: 200 on 2 of 18 values, 150 on 1, and 50
                 // otherwise.
-                tempy = UnityEngine.Random.Range(0, 18);
+                roll = UnityEngine.Random.Range(0, 18);
 
-                if ((tempy == 1) || (tempy == 17))
+                if ((roll == 1) || (roll == 17))
                 {
                     Manager.videoReward = "200";
                 }
-                else if (tempy == 7)
+                else if (roll == 7)
                 {
                     Manager.videoReward = "150";
                 }

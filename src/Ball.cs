@@ -326,8 +326,8 @@ public class Ball : MonoBehaviour {
 	/// The Rigidbody argument is not read; the side string alone picks the ball, and anything but
 	/// "right" moves the left ball. Each side gets at most two jumps before a landing resets it.
 	/// </summary>
-	void jump(Rigidbody r , string cube){
-		if (cube == "right") {
+	void jump(Rigidbody r , string side){
+		if (side == "right") {
 			if (canJumpRight) {
 				// Zeroing velocity first gives every jump the same lift, whatever the fall speed.
 				r1.velocity = Vector3.zero;

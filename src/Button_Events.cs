@@ -94,8 +94,8 @@ public class Button_Events : MonoBehaviour {
 	}
  
 	public void notificationOK(){
-		GameObject croc = GameObject.Find ("Canvas").transform.GetChild (7).gameObject;
-		croc.SetActive (false);
+		GameObject notificationPanel = GameObject.Find ("Canvas").transform.GetChild (7).gameObject;
+		notificationPanel.SetActive (false);
 		Manager.notificationShown = false;
 	}
 	public void onRevive(){

@@ -9,7 +9,7 @@ using UnityEngine.SocialPlatforms;
 /// </summary>
 public class GPGDemo : MonoBehaviour {
 
-    private string Classicleaderboard =  "YOUR_CLASSIC_LEADERBOARD_ID";
+    private string classicLeaderboard =  "YOUR_CLASSIC_LEADERBOARD_ID";
     private string standardLeaderboard = "YOUR_STANDARD_LEADERBOARD_ID";
 
     public Text txt;
@@ -79,7 +79,7 @@ public class GPGDemo : MonoBehaviour {
                     txt.text = "Tap to Play";
                     // Show default(scores/challenge mode) leaderboard
                     if (Manager.mode == 2)
-                        ((PlayGamesPlatform)Social.Active).ShowLeaderboardUI(Classicleaderboard);
+                        ((PlayGamesPlatform)Social.Active).ShowLeaderboardUI(classicLeaderboard);
                     else
                         ((PlayGamesPlatform)Social.Active).ShowLeaderboardUI(standardLeaderboard);
                 }
@@ -110,7 +110,7 @@ public class GPGDemo : MonoBehaviour {
 
                 if (Manager.mode == 2)
                 {
-                    Social.ReportScore(score, Classicleaderboard, (bool success) =>
+                    Social.ReportScore(score, classicLeaderboard, (bool success) =>
                     {
                         if (success)
                         {

@@ -6,7 +6,7 @@ using UnityEngine;
 /// </summary>
 public class Instantiator : MonoBehaviour {
 
-    private bool Redinstantiated = false;
+    private bool redInstantiated = false;
     private bool blueInstantiated = false;
 
     private bool comboSet = false;
@@ -16,7 +16,7 @@ public class Instantiator : MonoBehaviour {
     // Use this for initialization
     void Start () {
         rotate = false;
-        Redinstantiated = false;
+        redInstantiated = false;
         blueInstantiated = false;
         comboSet = false;
     }
@@ -45,11 +45,11 @@ public class Instantiator : MonoBehaviour {
             if (other.gameObject.tag == "Red Instantiate")
             {
                 // The flag blocks repeat spawns while the same marker stays inside the trigger.
-                if (!Redinstantiated)
+                if (!redInstantiated)
                 {
                     GameObject obj = other.gameObject;
                     Camera.main.GetComponent<Pooler>().getFromPool(1, obj.transform.position);
-                    Redinstantiated = true;
+                    redInstantiated = true;
                 }
             }
             else if (other.gameObject.tag == "Blue Instantiate")
@@ -72,7 +72,7 @@ public class Instantiator : MonoBehaviour {
         if (other.gameObject.tag.Contains("Instantiate"))
         {
             blueInstantiated = false;
-            Redinstantiated = false;
+            redInstantiated = false;
         }
     }
 }

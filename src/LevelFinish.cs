@@ -17,8 +17,8 @@ public class LevelFinish : MonoBehaviour {
             Manager.levelFinishedBalls += 1;
             if (Manager.levelFinishedBalls == 2)
             {
-                GameObject txt = GameObject.Find("Game_Manager").GetComponent<Manager>().LevelupPanel;
-                txt.SetActive(true);
+                GameObject levelupPanel = GameObject.Find("Game_Manager").GetComponent<Manager>().LevelupPanel;
+                levelupPanel.SetActive(true);
                 Manager.levelLoaded = false;
                 // Level keys are 1-based strings and levelToLoad is 0-based, so the next level's key
                 // is levelToLoad + 2; creating it is what unlocks that level in the level list.
@@ -26,7 +26,7 @@ public class LevelFinish : MonoBehaviour {
                 {
                     PlayerPrefs.SetInt("" + (Manager.levelToLoad + 2), 0);
                 }
-                txt.GetComponent<Animator>().SetInteger("show", 1);
+                levelupPanel.GetComponent<Animator>().SetInteger("show", 1);
                 Manager.canPlay = false;
             }
         }

@@ -68,13 +68,13 @@ public class List_Manager : MonoBehaviour {
             GameObject obj = (GameObject)Instantiate(listItem, contentPanel.transform);
 
             GameObject youTubeImage = obj.transform.GetChild(4).gameObject;
-            Text mGStoneCount = obj.transform.GetChild(1).gameObject.GetComponent<Text>();
-            Image gStoneImage = obj.transform.GetChild(3).gameObject.GetComponent<Image>();
+            Text priceText = obj.transform.GetChild(1).gameObject.GetComponent<Text>();
+            Image ballImage = obj.transform.GetChild(3).gameObject.GetComponent<Image>();
             Button btn = obj.transform.GetChild(2).gameObject.GetComponent<Button>();
             Text btnText = btn.transform.GetChild(0).gameObject.GetComponent<Text>();
             Animator anim = obj.transform.GetChild(0).gameObject.GetComponent<Animator>();
-            mGStoneCount.text = "" + item.mGStone;
-            gStoneImage.sprite = Resources.Load("ball" + iterator, typeof(Sprite)) as Sprite;
+            priceText.text = "" + item.mGStone;
+            ballImage.sprite = Resources.Load("ball" + iterator, typeof(Sprite)) as Sprite;
             youTubeImage.SetActive(false);
             // The button label encodes state: "Selected" for the current ball, "Select" for other
             // owned balls; any other label comes from the item prefab.
@@ -92,7 +92,7 @@ public class List_Manager : MonoBehaviour {
                     {
                         if (PlayerPrefs.GetInt("currentBall") != iterator)
                         {
-                            gStoneImage.sprite = Resources.Load("ball" + iterator, typeof(Sprite)) as Sprite;
+                            ballImage.sprite = Resources.Load("ball" + iterator, typeof(Sprite)) as Sprite;
                             btnText.text = "Select";
 
                         }

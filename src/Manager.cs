@@ -699,15 +699,15 @@ public class Manager : MonoBehaviour
 
                 // The child indexes depend on the game over box hierarchy. The text at child 2/2
                 // is the one Revive parses as the cost.
-                Text reviveCost = gameoverBox.transform.GetChild(0).transform.GetChild(0).gameObject.GetComponent<Text>();
+                Text lifeboxBalance = gameoverBox.transform.GetChild(0).GetChild(0).GetComponent<Text>();
 
-                Text myLifebox = gameoverBox.transform.GetChild(2).transform.GetChild(2).gameObject.GetComponent<Text>();
+                Text reviveCost = gameoverBox.transform.GetChild(2).GetChild(2).GetComponent<Text>();
 
                 lifebox = PlayerPrefs.GetInt("lifebox");
 
-                reviveCost.text = lifebox.ToString();
+                lifeboxBalance.text = lifebox.ToString();
 
-                myLifebox.text = lifeboxRequired.ToString();
+                reviveCost.text = lifeboxRequired.ToString();
 
                 // The number shown on the box is the cost before doubling, so successive game
                 // overs in one scene show 1, 2, 4, 8. Revive reads this shown number back as the

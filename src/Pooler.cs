@@ -22,8 +22,8 @@ public class Pooler : MonoBehaviour
 	
 	GameObject stoneCombo0, stoneCombo1, stoneCombo2;
 
-	GameObject poolerRed;
-	GameObject poolerBlue;
+	GameObject redSpawnMarker;
+	GameObject blueSpawnMarker;
 
 	public float gapValueBrick1, gapValueBrick2;
 
@@ -97,25 +97,25 @@ public class Pooler : MonoBehaviour
 				if (Manager.mode == 1) {
 					// Range(0, 5) with 0 or 3 picks the alternative gap for 2 spawns in 5.
 					if (rndGapBlue == 0 || rndGapBlue == 3) {
-						poolerBlue = platform.transform.GetChild (0).gameObject;
+						blueSpawnMarker = platform.transform.GetChild (0).gameObject;
 						
 						//long brick
 						if (rndBlue == 1) {
-							poolerBlue.transform.localPosition = new Vector3 (-0.04f, -12.57f, 0);
+							blueSpawnMarker.transform.localPosition = new Vector3 (-0.04f, -12.57f, 0);
 						} else {
 							// gapValueBrick2 is a field, so after the insane speed-up it stays at
 							// -25.8 for later spawns in both lanes.
 							if (Manager.insaneSpeedIncreased && gapValueBrick2 != -25.8f) {
 								gapValueBrick2 = -25.8f;
 							}
-							poolerBlue.transform.localPosition = new Vector3 (0.07f, gapValueBrick2, 0);
+							blueSpawnMarker.transform.localPosition = new Vector3 (0.07f, gapValueBrick2, 0);
 						}
 					} else {
-						poolerBlue = platform.transform.GetChild (0).gameObject;
+						blueSpawnMarker = platform.transform.GetChild (0).gameObject;
 						if (rndBlue == 1) {
-							poolerBlue.transform.localPosition = new Vector3 (-0.04f, gapValueBrick1, 0);
+							blueSpawnMarker.transform.localPosition = new Vector3 (-0.04f, gapValueBrick1, 0);
 						} else {
-							poolerBlue.transform.localPosition = new Vector3 (0.07f, -14.37f, 0);
+							blueSpawnMarker.transform.localPosition = new Vector3 (0.07f, -14.37f, 0);
 						}
 					}
 				}
@@ -192,22 +192,22 @@ public class Pooler : MonoBehaviour
 
 				if (Manager.mode == 1) {
 					if (rndGapRed == 0 || rndGapRed == 3) {
-						poolerRed = platform.transform.GetChild (0).gameObject;
+						redSpawnMarker = platform.transform.GetChild (0).gameObject;
 						//long brick
 						if (rndRed == 1) {							
-							poolerRed.transform.localPosition = new Vector3 (-0.04f, -10.57f, 0);
+							redSpawnMarker.transform.localPosition = new Vector3 (-0.04f, -10.57f, 0);
 						} else {
 							if (Manager.insaneSpeedIncreased && gapValueBrick2 != -25.8f) {
 								gapValueBrick2 = -25.8f;
 							}
-							poolerRed.transform.localPosition = new Vector3 (0.07f, gapValueBrick2, 0);
+							redSpawnMarker.transform.localPosition = new Vector3 (0.07f, gapValueBrick2, 0);
 						}
 					} else {
-						poolerRed = platform.transform.GetChild (0).gameObject;
+						redSpawnMarker = platform.transform.GetChild (0).gameObject;
 						if (rndRed == 1) {							
-							poolerRed.transform.localPosition = new Vector3 (-0.04f, gapValueBrick1, 0);
+							redSpawnMarker.transform.localPosition = new Vector3 (-0.04f, gapValueBrick1, 0);
 						} else {
-							poolerRed.transform.localPosition = new Vector3 (0.07f, -14.37f, 0);
+							redSpawnMarker.transform.localPosition = new Vector3 (0.07f, -14.37f, 0);
 						}
 					}
 				}

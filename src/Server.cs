@@ -35,7 +35,7 @@ using System;
 		/// Start.
 		/// </summary>
 		public static bool isInitialized = false;
-		public class user
+		public class User
 		{
 			public string name { get; set; }
 			public string LastSeen { get; set; }
