@@ -56,7 +56,7 @@ public class Button_Events : MonoBehaviour {
 
 	public void next(){
 
-		if(curImage==2)
+		if(curImage==resources.Count-1)
 		{
 			GameObject.Find("Canvas").transform.GetChild(3).gameObject.SetActive(true);
 			SceneManager.LoadScene(0);

@@ -20,8 +20,8 @@ public class Fall_Trigger : MonoBehaviour {
 	/// Stops play, halts ball spin and turns off both tutorials.
 	/// </summary>
 	public void game_over(){
-		// The int upper bound is exclusive, giving 0 to 3 for the four messages.
-		int i = Random.Range (0, 4);
+		// The int upper bound is exclusive, so any of the messages can be picked.
+		int i = Random.Range (0, comments.Count);
 		Manager.message = comments [i];
 		Manager.showMessage = true;
 		Ball.stopRotation = true;

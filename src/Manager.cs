@@ -442,7 +442,7 @@ public class Manager : MonoBehaviour
         }
 
         // Adds the stones collected in the last run (a static field) to the saved total before
-        // saving it at 429. The Update start block then zeroes the run counter.
+        // saving it below. The Update start block then zeroes the run counter.
         goldStones += PlayerPrefs.GetInt("goldStones");
         gStoneText.text = string.Empty + goldStones;
         //Change text of title bar

@@ -101,9 +101,9 @@ using System;
                         greetings.Add("Hello " + username + "!");
                         greetings.Add("Welcome " + username + "!");
                         greetings.Add("Glad to see you, " + username + "!");
-                        // The int overload excludes the upper bound, so this yields 0 to 3, one
-                        // per greeting above. Adding a greeting means raising the 4.
-                        int rnd = UnityEngine.Random.Range(0, 4);
+                        // The int overload excludes the upper bound, so any greeting above can be
+                        // picked.
+                        int rnd = UnityEngine.Random.Range(0, greetings.Count);
                         greetingBox.SetActive(true);
                         Text txt = greetingBox.transform.GetChild(0).gameObject.GetComponent<Text>();
                         txt.text = greetings[rnd];
